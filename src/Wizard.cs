@@ -96,20 +96,28 @@ public class Wizard
     }
 
     /// <summary>
-    /// Casting fails silently when the field is full; other cards leave the hand and create
-    /// nothing.
+    /// Casting fails silently when the field is full; an instant card leaves the hand and applies
+    /// each of its effects, in order, to the cast card.
     /// </summary>
     public void Cast(CardInPlay card)
     {
         if(field.cards.Count >= maxField)
             return;
         var asPer = card.original as PermanentCard;
+        var asInstant = card.original as InstantCard;
         hand.RemoveCard(card);
         if(asPer!=null)
         {
             var permanent = new Permanent(asPer,this);
             field.AddCard(permanent);
             summoned(this,permanent);
+        }
+        else if(asInstant!=null)
+        {
+            foreach (CardEffect effect in asInstant.effects)
+            {
+                effect.Apply(card);
+            }
         }
     }
 
