@@ -54,7 +54,7 @@ public static class Scene
         Node("Label", abilityButton.transform).AddComponent<Text>();
 
         var card = Node("Card", prefabs.transform);
-        card.AddComponent<Button>().interactable = false;
+        card.AddComponent<Button>();
         var cardSprite = card.AddComponent<CardSprite>();
         card.GetComponent<Button>().onClick.AddPersistentListener(cardSprite, "Clicked");
         cardSprite.nameText = Node("Name", card.transform).AddComponent<Text>();

@@ -79,7 +79,7 @@ namespace UnityEngine
             var type = field.FieldType;
             var element = type.IsArray ? type.GetElementType()
                 : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : type;
-            return (field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsInitOnly && !field.IsNotSerialized
+            return (field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute))
                 && (element.IsValueType || element == typeof(string) || typeof(Object).IsAssignableFrom(element) || element == typeof(Events.UnityEvent));
         }
 
