@@ -46,7 +46,7 @@ namespace UnityEngine.Events
 
         internal UnityEvent Copy(Dictionary<Object, Object> map) => new UnityEvent
         {
-            persistent = persistent.Select(p => (map.TryGetValue(p.target, out var copy) ? copy : p.target, p.method)).ToList()
+            persistent = persistent.Select(p => (Object.Mapped(p.target, map), p.method)).ToList()
         };
     }
 }

@@ -83,10 +83,15 @@ namespace UnityEngine
                 && (element.IsValueType || element == typeof(string) || typeof(Object).IsAssignableFrom(element) || element == typeof(Events.UnityEvent));
         }
 
+        /// <summary>
+        /// A reference inside the copied tree points at its copy; one outside it stays.
+        /// </summary>
+        internal static Object Mapped(Object obj, Dictionary<Object, Object> map) => map.TryGetValue(obj, out var copy) ? copy : obj;
+
         static object Copy(object value, Type type, Dictionary<Object, Object> map)
         {
             if (value is Object obj)
-                return map.TryGetValue(obj, out var copy) ? copy : obj;
+                return Mapped(obj, map);
             if (value is Events.UnityEvent unityEvent)
                 return unityEvent.Copy(map);
             if (value is Array array)
