@@ -28,7 +28,7 @@ namespace Fungus
             var block = FindBlock(blockName);
             if (block == null || block.running)
                 return false;
-            block.Execute();
+            block.Next();
             return true;
         }
 
@@ -49,12 +49,9 @@ namespace Fungus
 
         internal bool running => current >= 0;
 
-        internal void Execute()
-        {
-            current = -1;
-            Next();
-        }
-
+        /// <summary>
+        /// Runs the next command; on a block that is not running, the first.
+        /// </summary>
         internal void Next()
         {
             current++;
