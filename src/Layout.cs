@@ -74,8 +74,7 @@ public class Layout : MonoBehaviour
     }
 
     /// <summary>
-    /// A non-permanent ends the whole loop, not just its own entry, so any later sprites get no
-    /// marquee.
+    /// A non-permanent is skipped, and later sprites still get their marquee.
     /// </summary>
     private void ShowTargetMarquees(bool v)
     {
@@ -86,7 +85,7 @@ public class Layout : MonoBehaviour
             foreach (var spr in sprites)
             {
                 if(! (spr.card is Permanent)){
-                    return;
+                    continue;
                 }
                 // Marquees appear only on permanents that the ability currently held by the board
                 // accepts as valid targets.

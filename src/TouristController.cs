@@ -79,6 +79,11 @@ public class TouristController : MonoBehaviour
     //sees the camera's version of the inputs - so Left (in camera space) is left for the player, regardless of camera direction
     static Vector3 DirFromCameraSpace(float h, float v, float deadzone)
     {
+        // Input shorter than the deadzone is analog error and gives no direction.
+        if (new Vector2(h, v).magnitude < deadzone)
+        {
+            return Vector3.zero;
+        }
         Vector3 inputDir = (Camera.main.transform.forward * v) + (Camera.main.transform.right * h);
         // Flattened to the ground plane. Input longer than 1 is normalized, e.g. (1,1) of length
         // about 1.41 becomes 1, so diagonals are not faster.

@@ -275,12 +275,13 @@ public class VisibleBoard : MonoBehaviour
     }
 
     /// <summary>
-    /// The continue listener is added on every call, so firing more than once means ending more
-    /// than once.
+    /// The continue listener is removed before it is added, so firing more than once still ends
+    /// only once.
     /// </summary>
     void Victory(CardInPlay card)
     {
         Debug.Log("player wins!? wow");
+        continueButton.onClick.RemoveListener(EndWithVictory);
         continueButton.onClick.AddListener(EndWithVictory);
         winText.text = "you win!! hooray";
         winText.gameObject.SetActive(true);
@@ -302,6 +303,7 @@ public class VisibleBoard : MonoBehaviour
     void Defeat(CardInPlay card)
     {
         Debug.Log("wow shut the fuck");
+        continueButton.onClick.RemoveListener(EndWithDefeat);
         continueButton.onClick.AddListener(EndWithDefeat);
         winText.text = "you lost!! dang";
         winText.gameObject.SetActive(true);

@@ -33,6 +33,8 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => calls.Add(call);
 
+        public void RemoveListener(UnityAction call) => calls.RemoveAll(added => added == call);
+
         public void AddPersistentListener(Object target, string method) => persistent.Add((target, method));
 
         public void Invoke()

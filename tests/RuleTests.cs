@@ -54,8 +54,9 @@ public class RuleTests
     public void DeathMovesACardToTheGraveyardAndDecidesTheBattle()
     {
         var (me, rival) = Play.Battle();
-        int emptied = 0;
+        int emptied = 0, won = 0;
         rival.field.empty += card => emptied++;
+        Play.Find("Board(Clone)").GetComponent<VisibleBoard>().win += () => won++;
 
         var imp = OnField(rival, "Imp");
         imp.Damage(DamageType.Physical, 1);
@@ -63,13 +64,15 @@ public class RuleTests
         Assert.Equal(new[] { "Imp" }, rival.graveyard.Select(card => card.cardName));
         Assert.Equal("you win!! hooray", Play.Text("Board(Clone)/WinText"));
 
-        foreach (var left in rival.field.cards.OfType<Permanent>().ToList())
+        // The wizard falls last: its death and the empty field both win again.
+        foreach (var left in rival.field.cards.OfType<Permanent>().Reverse().ToList())
             left.Damage(DamageType.Physical, 9);
         Assert.Equal(1, emptied);
 
         OnField(me, "Tourist").Damage(DamageType.Physical, 9);
         Assert.Equal("you lost!! dang", Play.Text("Board(Clone)/WinText"));
         Play.Click("Board(Clone)/Continue");
+        Assert.Equal(1, won);
         Assert.False(TouristController.the.locked);
     }
 
