@@ -82,8 +82,8 @@ public class CardSprite : MonoBehaviour
     /// event fires for every card either way.
     /// </summary>
     public void Clicked(){
-        var ok = card as Permanent;
-        if(ok!=null && ok.actionsLeft>0){
+        var permanent = card as Permanent;
+        if(permanent!=null && permanent.actionsLeft>0){
             abilityMenu.gameObject.SetActive(!abilityMenu.gameObject.activeSelf);
         }
         clicked?.Invoke(card);

@@ -189,16 +189,16 @@ public class VisibleBoard : MonoBehaviour
         deckSprites[1].Link(opponentWizard, this);
         deckSprites[1].drawed+=DrawDone;
 
-        var playerwpermit = playerWizard.Summon();
-        var opwpermit = opponentWizard.Summon();
+        var playerWizardPermanent = playerWizard.Summon();
+        var opponentWizardPermanent = opponentWizard.Summon();
 
         // With LoseOnClear the player loses when the field empties or when their wizard permanent
         // is destroyed.
         if(encounter.lower.victoryEffect == ClearWinLose.LoseOnClear)
         {
             playerWizard.field.empty+=Defeat;
-            if(playerwpermit!=null)
-                playerwpermit.destroyed+=Defeat;
+            if(playerWizardPermanent!=null)
+                playerWizardPermanent.destroyed+=Defeat;
         }
         else if (encounter.lower.victoryEffect == ClearWinLose.WinOnClear)
         {
@@ -212,8 +212,8 @@ public class VisibleBoard : MonoBehaviour
         else if (encounter.upper.victoryEffect == ClearWinLose.WinOnClear)
         {
             opponentWizard.field.empty+=Victory;
-            if(opwpermit!=null)
-                opwpermit.destroyed+=Victory;
+            if(opponentWizardPermanent!=null)
+                opponentWizardPermanent.destroyed+=Victory;
         }
 
         foreach(var metaPerm in encounter.upper.startingBoard)

@@ -134,9 +134,9 @@ public class Wizard
     {
         if(wizardCard!=null)
         {
-            var wpermit = new WizardPermanent(wizardCard,this);
-            field.AddCard(wpermit);
-            return wpermit;
+            var wizardPermanent = new WizardPermanent(wizardCard,this);
+            field.AddCard(wizardPermanent);
+            return wizardPermanent;
         }
         return null;
     }
