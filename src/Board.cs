@@ -14,7 +14,7 @@ public class Board
     public delegate void PhaseAction(Wizard wizard, Phase phase);
     public PhaseAction PhaseChange;
 
-    public Board():base()
+    public Board()
     {
         zones = new Dictionary<string, Zone>();
     }

@@ -90,14 +90,14 @@ public class Layout : MonoBehaviour
                 // Marquees appear only on permanents that the ability currently held by the board
                 // accepts as valid targets.
                 if(visibleBoard.user.original.abilities[visibleBoard.abilityind].validTarget(spr.card as Permanent))
-                    spr.GetComponent<CardSprite>().ShowTargetMarquee(true);
+                    spr.ShowTargetMarquee(true);
             }
         }
         else
         {
             foreach (var spr in sprites)
             {
-                spr.GetComponent<CardSprite>().ShowTargetMarquee(false);
+                spr.ShowTargetMarquee(false);
             }
         }
     }

@@ -21,14 +21,12 @@ public class TradingScreen : MonoBehaviour
     /// </summary>
     public void Fill(){
         foreach(var card in playerDeck.cards){
-            var sprt_ = Instantiate(cardPrefab, playerCardsParent);
-            var sprt = sprt_.GetComponent<TradingSprite>();
-            sprt.Link(card,this);
+            var sprite = Instantiate(cardPrefab, playerCardsParent).GetComponent<TradingSprite>();
+            sprite.Link(card,this);
         }
         foreach(var card in npcDeck.cards){
-            var sprt_ = Instantiate(cardPrefab, npcCardsParent);
-            var sprt = sprt_.GetComponent<TradingSprite>();
-            sprt.Link(card,this);
+            var sprite = Instantiate(cardPrefab, npcCardsParent).GetComponent<TradingSprite>();
+            sprite.Link(card,this);
         }
     }
 

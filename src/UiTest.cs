@@ -9,6 +9,6 @@ public class UiTest : MonoBehaviour
     void Start()
     {
         // Spawns one button under this object when it starts.
-        var bt = Instantiate(button, transform);
+        Instantiate(button, transform);
     }
 }
