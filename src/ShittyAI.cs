@@ -49,9 +49,9 @@ public class ShittyAI
             else
             {
                 List<Permanent> ts;
-                // Nature 0 aims at the AI's own field; any other value aims at the opponent's
+                // Helpful abilities aim at the AI's own field; harmful ones at the opponent's
                 // field.
-                if(ability.nature==0)
+                if(ability.nature==Nature.Helpful)
                 {
                     ts = ability.validTargets(wizard.field);
                 }
