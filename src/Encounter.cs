@@ -28,7 +28,7 @@ public class Encounter : ScriptableObject
 	public EncounterSide lower;
 
 	/// <summary>
-	/// Not read by any code shown here.
+	/// Not read by any of the game's code.
 	/// </summary>
 	public int employeeCredit;
 }
